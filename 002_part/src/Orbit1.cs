@@ -1,0 +1,28 @@
+[global::System.Serializable]
+public partial class Orbit1 : global::UnityEngine.MonoBehaviour
+{
+	public virtual void Start()
+	{
+		ThisTransform = this.transform;
+	}
+	public virtual void Update()
+	{
+		if(orbit)
+		{
+			// Speed means degrees per second here, about point on local up.
+			ThisTransform.RotateAround(point,ThisTransform.up,speed * global::UnityEngine.Time.smoothDeltaTime);
+		}
+		else
+		{
+			// Here speed means units per second.
+			ThisTransform.position = ThisTransform.position + ThisTransform.forward * speed * global::UnityEngine.Time.smoothDeltaTime;
+		}
+	}
+	#region Script Methods
+	
+	public virtual void Main()
+	{
+	}
+	
+	#endregion
+}
