@@ -254,6 +254,7 @@ public class Menu : MonoBehaviour {
 
     public void PlayVideo()
     {
+        GameADCAdManager.PlayVideoAd();
     }
 
 

@@ -118,8 +118,14 @@ public class PlayFabControl : MonoBehaviour
    }
 
 
+   /// <summary>
+   /// A first login: the cloud has no data yet, so the local best scores go up and the data is
+   /// marked complete.
+   /// </summary>
    public void StoreOldData()
    {
+      SetUserBestScorData(LevelNo, BestScore);
+      SetSingleUserData("dataComplete", "True");
    }
 
    public void SetSingleUserData(string Value1, string Value2)
@@ -212,9 +218,32 @@ public class PlayFabControl : MonoBehaviour
    
       }
 
+   /// <summary>
+   /// A later login: each level's best score is read back from the cloud.
+   /// </summary>
    public void GetUserData()
    {
-     
+      List<string> keys = new List<string>();
+      for (int i = 0; i < LevelNo.Length; i++)
+      {
+         keys.Add("Best_Score_" + LevelNo[i].ToString());
+      }
+
+      PlayFabClientAPI.GetUserData(new GetUserDataRequest { PlayFabId = PlayFabId, Keys = keys }, result =>
+      {
+         for (int i = 0; i < LevelNo.Length; i++)
+         {
+            UserDataRecord record;
+            if (result.Data != null && result.Data.TryGetValue("Best_Score_" + LevelNo[i].ToString(), out record))
+            {
+               BestScore[i] = int.Parse(record.Value);
+            }
+         }
+         OldDataRead = true;
+      }, error =>
+      {
+         Debug.Log("Error Retrieving Best Scores");
+      });
    }
 
       public void SetJurassicUserData()

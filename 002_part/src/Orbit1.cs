@@ -1,6 +1,10 @@
 [global::System.Serializable]
 public partial class Orbit1 : global::UnityEngine.MonoBehaviour
 {
+	public bool orbit = true;
+	public global::UnityEngine.Vector3 point;
+	public float speed = 10f;
+	public global::UnityEngine.Transform ThisTransform;
 	public virtual void Start()
 	{
 		ThisTransform = this.transform;

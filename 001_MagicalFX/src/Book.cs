@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The in-game book that AnimationStates opens and closes.
+/// </summary>
+public class Book : MonoBehaviour {
+}
