@@ -30,7 +30,7 @@ public class GameScene
 	public FX_Camera FXCamera;
 	public GameObject Spell, Missile;
 	public RaisingWall Wall;
-	public Orbit1 Orbit;
+	public Orbit1 Orbit, Drifter;
 
 	// The edition whose animals live by their vitals.
 	public AnimationStates[] States;
@@ -201,22 +201,28 @@ public static class Scenes
 		scene.Orbit.point = new Vector3(0f, 3f, 0f);
 		scene.Orbit.speed = 90f;
 
-		var sparks = new GameObject("Sparks");
+		scene.Drifter = Make("Drifter", new Vector3(-60f, 20f, 0f)).AddComponent<Orbit1>();
+		scene.Drifter.orbit = false;
+		scene.Drifter.speed = 2f;
+
+		var sparks = new GameObject("Sparks") { tag = "Sparks" };
 		sparks.AddComponent<FX_LifeTime>().LifeTime = 1f;
 		FX_MoverRandom jitter = sparks.AddComponent<FX_MoverRandom>();
 		jitter.Noise = new Vector3(2f, 2f, 2f);
 
 		scene.Spell = Make("Spell", new Vector3(-30f, 5f, 30f));
 		scene.Spell.AddComponent<FX_Position>().Normal = true;
-		scene.Spell.AddComponent<FX_RandomRotation>().Rotation = new Vector3(0f, 180f, 0f);
 		FX_RandomScale scale = scene.Spell.AddComponent<FX_RandomScale>();
 		scale.ScaleMin = 0.5f;
 		scale.ScaleMax = 1.5f;
-		scene.Spell.AddComponent<FX_Rotation>();
 		scene.Spell.AddComponent<FX_ShakeCamera>().Power = new Vector3(0f, 0.5f, 0f);
 		FX_LifeTime spellLife = scene.Spell.AddComponent<FX_LifeTime>();
 		spellLife.LifeTime = 3f;
 		spellLife.SpawnAfterDead = sparks;
+
+		GameObject crystal = Make("Crystal", new Vector3(-30f, 2f, 0f));
+		crystal.AddComponent<FX_RandomRotation>().Rotation = new Vector3(0f, 180f, 0f);
+		crystal.AddComponent<FX_Rotation>();
 
 		scene.Missile = Make("Missile", new Vector3(30f, 1f, -30f));
 		scene.Missile.AddComponent<Rigidbody>();
@@ -226,7 +232,7 @@ public static class Scenes
 		mover.Noise = new Vector3(10f, 10f, 0f);
 		scene.Missile.AddComponent<FX_LifeTime>().LifeTime = 5f;
 
-		var piece = new GameObject("WallPiece");
+		var piece = new GameObject("WallPiece") { tag = "WallPiece" };
 		piece.AddComponent<FX_Position>().Normal = true;
 		piece.AddComponent<FX_LifeTime>().LifeTime = 6f;
 		var skill = new GameObject("WallSkill");
@@ -513,7 +519,7 @@ public static class Scenes
 		ctf.ChasingFlag = new bool[count];
 		ctf.GoingHome = new bool[count];
 		ctf.TakingFlagHome = new bool[count];
-		ctf.CharacterScoreText = Texts("Score", count - 1);
+		ctf.CharacterScoreText = Texts("Score", count);
 		ctf.CharacterRankingObj = Blanks("Ranking", count - 1);
 		ctf.CharactersImage = Images("RankingImage", count - 1);
 		ctf.CharacterRankingScoreText = Texts("RankingScore", count - 1);
