@@ -57,7 +57,6 @@ public static class Scenes
 	static readonly string[] PuzzleCharacters = { "Blythe", "Angel", "Shinny", "Oscar", "Buttercup", "Hugo", "Rex", "Zac", "Character" };
 
 	static List<GameObject> built;
-	static Sprite blank;
 
 	/// <summary>A new run of the program with the scene of the given edition (a SceneController flag's
 	/// name), activated and ready for frames.</summary>
@@ -72,7 +71,6 @@ public static class Scenes
 		UnityEngine.Random.InitState(seed);
 		Application.platform = RuntimePlatform.Android;
 		built = new List<GameObject>();
-		blank = new Sprite();
 
 		SceneManager.buildScenes.Add(edition);
 		for (int level = 1; level <= 3; level++) SceneManager.buildScenes.Add("Memory " + level);
@@ -91,14 +89,14 @@ public static class Scenes
 		sc.AndroidVersion = true;
 		sc.FreeVersion = true;
 		sc.Spawns = new Transform[25];
-		for (int i = 0; i < 25; i++) sc.Spawns[i] = Make("Spawn" + i, new Vector3(-40f + 20f * (i % 5), 0f, -40f + 20f * (i / 5))).transform;
+		for (int i = 0; i < 25; i++) sc.Spawns[i] = Make("Spawn" + i, new Vector3(-80f + 40f * (i % 5), 0f, -80f + 40f * (i / 5))).transform;
 		sc.SpawnTaken = new bool[25];
-		sc.StatusSprite = Sprites(101);
+		sc.StatusSprite = Sprites("Status", 101);
 		sc.MusicTheme = Add<AudioSource>("MusicTheme");
 		sc.OptionsObj = Blank("Options");
 
 		scene.Ground = Make("Ground", new Vector3(0f, -0.5f, 0f));
-		scene.Ground.AddComponent<BoxCollider>().size = new Vector3(200f, 1f, 200f);
+		scene.Ground.AddComponent<BoxCollider>().size = new Vector3(300f, 1f, 300f);
 		BuildServices(scene, vitals);
 		BuildEffects(scene);
 		if (vitals) BuildVitals(scene);
@@ -183,7 +181,7 @@ public static class Scenes
 		menu.IAPStatusText = Text("IAPStatus");
 		menu.GameCharactersImage = Image("GameCharacter");
 		menu.CharactersImage = Image("BuyCharacterImage");
-		menu.CharactersSprite = Sprites(16);
+		menu.CharactersSprite = Sprites("Character", 16);
 		menu.OurStoreKitEventListener = scene.Store;
 		menu.SceneController = sc;
 		menu.GameADCAdManager = scene.Ads;
@@ -250,10 +248,13 @@ public static class Scenes
 		SceneController sc = scene.SceneController;
 		const int count = 9;
 
-		scene.Water = Make("Water", new Vector3(0f, -0.2f, 0f));
+		// A pond half a unit deep over the ground in the middle, a trigger the animals wade through.
+		scene.Water = Make("Water", new Vector3(0f, 0.25f, 0f));
 		scene.Water.tag = "Water";
 		scene.Water.layer = WaterLayer;
-		scene.Water.AddComponent<BoxCollider>().size = new Vector3(50f, 0.2f, 50f);
+		BoxCollider pond = scene.Water.AddComponent<BoxCollider>();
+		pond.size = new Vector3(50f, 0.5f, 50f);
+		pond.isTrigger = true;
 
 		var fishSpawns = new Transform[8];
 		for (int i = 0; i < 8; i++) fishSpawns[i] = Make("FishSpawn" + i, new Vector3(-18f + 5f * i, 0f, 12f - 4f * i)).transform;
@@ -274,7 +275,7 @@ public static class Scenes
 		var crops = new HarvestItem[6][];
 		for (int a = 0; a < 6; a++)
 		{
-			Vector3 centre = new Vector3(-40f + 40f * (a % 3), 0f, a < 3 ? -40f : 40f);
+			Vector3 centre = new Vector3(-80f + 80f * (a % 3), 0f, a < 3 ? -80f : 80f);
 			garden.Area[a] = Make("Area" + a, centre).transform;
 			garden.AreaPatchSize[a] = 15f;
 			garden.AreaPatchMax[a] = 3;
@@ -316,7 +317,7 @@ public static class Scenes
 		Transform cinema = Make("Cinema", new Vector3(40f, 0f, 0f)).transform;
 
 		var characterAI = Add<CharacterAI>("CharacterAI");
-		characterAI.CharactersImage = Sprites(2);
+		characterAI.CharactersImage = Sprites("Character", 2);
 		PlayPuzzle puzzle = scene.Puzzle = Add<PlayPuzzle>("PlayPuzzle");
 		puzzle.PuzzleCanvasObj = Blank("PuzzleCanvas");
 		puzzle.PuzzleCamera = puzzle.gameObject.AddComponent<Camera>();
@@ -338,7 +339,7 @@ public static class Scenes
 		tryMe.TryMeSprite = Image("TryMeSprite");
 		tryMe.TryMeMax = 18;
 		tryMe.IsMeTryMe = 4;
-		tryMe.TryMeReplaceSprite = Sprites(30);
+		tryMe.TryMeReplaceSprite = Sprites("TryMe", 30);
 		tryMe.SceneController = sc;
 
 		scene.Rain = Add<Rain>("Rain");
@@ -365,29 +366,11 @@ public static class Scenes
 		{
 			GameObject animal = animalObjs[i];
 			bool kids = i == 8;
-			AnimalAI ai = scene.Animals[i];
+			AnimalAI ai = Body(scene.Animals[i], i, AnimatorFor(animal, scene.States[i]), cameras[i].gameObject);
 			ai.IsCharacter = kids;
 			ai.AnimalControlable = i == 0;
-			ai.AnimalNo = i;
-			ai.AnimalID = "Animal" + i;
-			ai.AnimalTransform = animal.transform;
-			ai.AnimalAnimator = AnimatorFor(animal, scene.States[i]);
-			ai.AnimalRigidbody = animal.AddComponent<Rigidbody>();
-			ai.AnimalWaterMask = 1 << WaterLayer;
-			ai.AnimalMiddleTransform = animal.transform;
-			ai.AnimalWaterSplashStanding = Blank("Splash" + i);
-			ai.AnimalLayColObj = Blank("LayCol" + i);
-			ai.AnimalWalkSpeed = 0.5f;
-			ai.AnimalRunSpeed = 1f;
-			ai.RunMaxSpeed = 8f;
 			ai.FishTransform = fishTransforms;
-			ai.JoystickImageObj = Image("Joystick");
-			ai.JoystickImageButtonObj = Image("JoystickButton");
-			ai.Roar = animal.AddComponent<AudioSource>();
-			ai.AnimalNavMeshAgent = animal.AddComponent<NavMeshAgent>();
 			ai.AnimationStates = scene.States[i];
-			ai.CharacterCamerarObj = cameras[i].gameObject;
-			ai.CharacterCapsuleCollider = animal.AddComponent<CapsuleCollider>();
 			ai.Garden = garden;
 
 			AnimationStates st = scene.States[i];
@@ -456,6 +439,35 @@ public static class Scenes
 		}
 		sc.CharacterObj = animalObjs;
 		sc.AnimationStates = scene.States;
+	}
+
+	/// <summary>What every animal's AnimalAI holds: its own body, agent and sound, its middle two units
+	/// up and its splash, both moving with it, and a water ray that sees the water and the ground.</summary>
+	static AnimalAI Body(AnimalAI ai, int no, Animator animator, GameObject cameraObj)
+	{
+		GameObject animal = ai.gameObject;
+		ai.AnimalNo = no;
+		ai.AnimalID = animal.name;
+		ai.AnimalTransform = animal.transform;
+		ai.AnimalAnimator = animator;
+		ai.AnimalRigidbody = animal.AddComponent<Rigidbody>();
+		ai.AnimalWaterMask = (1 << WaterLayer) | 1;
+		ai.AnimalMiddleTransform = Blank("Middle" + no).transform;
+		ai.AnimalMiddleTransform.parent = animal.transform;
+		ai.AnimalMiddleTransform.localPosition = new Vector3(0f, 2f, 0f);
+		ai.AnimalWaterSplashStanding = Blank("Splash" + no);
+		ai.AnimalWaterSplashStanding.transform.parent = animal.transform;
+		ai.AnimalLayColObj = Blank("LayCol" + no);
+		ai.AnimalWalkSpeed = 0.5f;
+		ai.AnimalRunSpeed = 1f;
+		ai.RunMaxSpeed = 8f;
+		ai.JoystickImageObj = Image("Joystick");
+		ai.JoystickImageButtonObj = Image("JoystickButton");
+		ai.Roar = animal.AddComponent<AudioSource>();
+		ai.AnimalNavMeshAgent = animal.AddComponent<NavMeshAgent>();
+		ai.CharacterCamerarObj = cameraObj;
+		ai.CharacterCapsuleCollider = animal.AddComponent<CapsuleCollider>();
+		return ai;
 	}
 
 	/// <summary>An animal's animator controller: its action states and the clip events that end
@@ -533,33 +545,17 @@ public static class Scenes
 		ctf.RankCharacterOffCol = Color.grey;
 		ctf.HomeBaseAudioSource = game.AddComponent<AudioSource>();
 		ctf.SceneController = sc;
-		ctf.CharactersSprite = Sprites(16);
+		ctf.CharactersSprite = Sprites("Character", 16);
 
 		scene.Animals = new AnimalAI[count];
 		var animalObjs = new GameObject[count];
 		for (int i = 0; i < count; i++)
 		{
 			GameObject animal = animalObjs[i] = Make("Character" + i, Vector3.zero);
-			AnimalAI ai = scene.Animals[i] = animal.AddComponent<AnimalAI>();
+			GameObject cameraObj = Blank("Camera" + i);
+			cameraObj.AddComponent<Camera>();
+			AnimalAI ai = scene.Animals[i] = Body(animal.AddComponent<AnimalAI>(), i, animal.AddComponent<Animator>(), cameraObj);
 			ai.AnimalControlable = false;
-			ai.AnimalNo = i;
-			ai.AnimalID = "Character" + i;
-			ai.AnimalTransform = animal.transform;
-			ai.AnimalAnimator = animal.AddComponent<Animator>();
-			ai.AnimalRigidbody = animal.AddComponent<Rigidbody>();
-			ai.AnimalWaterMask = 1 << WaterLayer;
-			ai.AnimalMiddleTransform = animal.transform;
-			ai.AnimalWaterSplashStanding = Blank("Splash" + i);
-			ai.AnimalLayColObj = Blank("LayCol" + i);
-			ai.AnimalWalkSpeed = 0.5f;
-			ai.AnimalRunSpeed = 1f;
-			ai.RunMaxSpeed = 8f;
-			ai.JoystickImageObj = Image("Joystick");
-			ai.JoystickImageButtonObj = Image("JoystickButton");
-			ai.Roar = animal.AddComponent<AudioSource>();
-			ai.AnimalNavMeshAgent = animal.AddComponent<NavMeshAgent>();
-			ai.CharacterCamerarObj = Blank("Camera" + i);
-			ai.CharacterCamerarObj.AddComponent<Camera>();
 			ai.CTF = ctf;
 			ctf.CharacterTransform = ctf.CharacterTransform ?? new Transform[count];
 			ctf.CharacterTransform[i] = animal.transform;
@@ -601,10 +597,11 @@ public static class Scenes
 	static Text[] Texts(string name, int n) { var t = new Text[n]; for (int i = 0; i < n; i++) t[i] = Text(name + i); return t; }
 	static Image[] Images(string name, int n) { var t = new Image[n]; for (int i = 0; i < n; i++) t[i] = Image(name + i); return t; }
 
-	static Sprite[] Sprites(int n)
+	/// <summary>Blank placeholders for missing art, each named for what it would show.</summary>
+	static Sprite[] Sprites(string name, int n)
 	{
 		var sprites = new Sprite[n];
-		for (int i = 0; i < n; i++) sprites[i] = blank;
+		for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = name + i };
 		return sprites;
 	}
 

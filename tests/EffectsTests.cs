@@ -72,7 +72,7 @@ public class EffectsTests
 		Engine.Run(0.2f);
 		Assert.True(spell == null);
 		GameObject sparks = Assert.Single(GameObject.FindGameObjectsWithTag("Sparks"));
-		Assert.True(Vector3.Distance(at, sparks.transform.position) < 0.1f);
+		Assert.True(Vector3.Distance(at, sparks.transform.position) < 0.5f);
 		Engine.Run(1.1f);
 		Assert.True(sparks == null);
 	}

@@ -333,6 +333,7 @@ public class AnimationStates : MonoBehaviour
 			VegNo = Garden.HavestItemArea4 [Garden.PatchNearNo [AnimalNo]].HarvestItemNo;
 		if (AreaCheckNo == 5)
 			VegNo = Garden.HavestItemArea5 [Garden.PatchNearNo [AnimalNo]].HarvestItemNo;
+		VegEnergyAmount = EnergyAmount [VegNo];
 		if (IsKidsCharacter) {
 			if (!IsKidsGirl)
 				VegBoyObj [VegNo].SetActive (true);

@@ -88,7 +88,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Legacy clip player. Every clip is known here and lasts clipLength seconds.</summary>
+	/// <summary>Legacy clip player. Every clip is known here and lasts clipLength seconds; playing the
+	/// clip that is already playing goes on with it rather than starting it again.</summary>
 	public class Animation : Behaviour
 	{
 		public float clipLength = 1f;
@@ -102,6 +103,7 @@ namespace UnityEngine
 
 		public bool Play(string animation)
 		{
+			if (playing == animation) return true;
 			string stopped = playing;
 			playing = animation;
 			ends = Time.time + clipLength;

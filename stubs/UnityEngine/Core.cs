@@ -186,11 +186,40 @@ namespace UnityEngine
 		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
 	}
 
+	/// <summary>A pose in the world, or relative to a parent it moves with (the parent's scale is not
+	/// applied). Instantiate copies an object without its children.</summary>
 	public class Transform : Component
 	{
-		public Vector3 position;
-		public Quaternion rotation = Quaternion.identity;
+		Transform parentTransform;
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
+
+		/// <summary>The transform this one moves with; setting it keeps the world pose.</summary>
+		public Transform parent
+		{
+			get => parentTransform;
+			set
+			{
+				Vector3 p = position;
+				Quaternion r = rotation;
+				parentTransform = value;
+				position = p;
+				rotation = r;
+			}
+		}
+
+		public Vector3 position
+		{
+			get => parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition;
+			set => localPosition = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position);
+		}
+
+		public Quaternion rotation
+		{
+			get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
+			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+		}
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
