@@ -59,11 +59,11 @@ public static class Scenes
 	static List<GameObject> built;
 
 	/// <summary>A new run of the program with the scene of the given edition (a SceneController flag's
-	/// name), activated and ready for frames.</summary>
-	public static GameScene Build(string edition, int seed = 1)
+	/// name), activated and ready for frames; keepPrefs keeps what the last run saved.</summary>
+	public static GameScene Build(string edition, int seed = 1, bool keepPrefs = false)
 	{
 		if (edition != Vitals && edition != Round) throw new ArgumentException("Editions: " + Vitals + ", " + Round);
-		Engine.Reset();
+		Engine.Reset(keepPrefs);
 		// A new process: the scripts' statics start empty too.
 		CameraEffect.CameraFX = null;
 		foreach (string name in new[] { "controller", "extensions" })
