@@ -1,36 +1,25 @@
 // Stand-in for the Chartboost rewarded-video ad network. There is no network: caching fills one
-// rewarded video at once, and showing it raises the completed event a watched video would.
-using System;
+// rewarded video at once, where the network has ads to give.
 using UnityEngine;
 
 namespace ChartboostSDK
 {
 	public static class Chartboost
 	{
-		/// <summary>Raised with the reward when a rewarded video has been watched to the end.</summary>
-		public static event Action<int> DidCompleteRewardedVideo;
-
 		static bool cached;
 
-		/// <summary>Host side: the reward each video grants.</summary>
-		public static int Reward = 1;
+		/// <summary>Host side: whether the network has videos to give. It belongs to the world, not to
+		/// a run of the program, so a new run keeps it.</summary>
+		public static bool NetworkFills = true;
 
 		static Chartboost()
 		{
-			Engine.Resetting += () => { cached = false; DidCompleteRewardedVideo = null; Reward = 1; };
+			Engine.Resetting += () => cached = false;
 		}
 
 		public static bool HasRewardedVideo() => cached;
 
-		/// <summary>Fills one rewarded video at once.</summary>
-		public static void CacheRewardedVideo() => cached = true;
-
-		/// <summary>Shows the cached video, if any: DidCompleteRewardedVideo, and the cache is empty.</summary>
-		public static void ShowRewardedVideo()
-		{
-			if (!cached) return;
-			cached = false;
-			DidCompleteRewardedVideo?.Invoke(Reward);
-		}
+		/// <summary>Fills one rewarded video at once when the network has one.</summary>
+		public static void CacheRewardedVideo() => cached = NetworkFills;
 	}
 }
