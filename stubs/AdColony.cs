@@ -58,9 +58,6 @@ namespace AdColony
 		/// <summary>Host side: the zones last configured.</summary>
 		public static IReadOnlyList<string> ConfiguredZones => zones;
 
-		/// <summary>Host side: the options last configured.</summary>
-		public static AppOptions ConfiguredOptions { get; private set; }
-
 		static Ads()
 		{
 			Engine.Resetting += () =>
@@ -72,7 +69,6 @@ namespace AdColony
 				OnClosed = null;
 				zones.Clear();
 				ConfiguredAppId = null;
-				ConfiguredOptions = null;
 				ViewerWatchesToEnd = true;
 			};
 		}
@@ -80,7 +76,6 @@ namespace AdColony
 		public static void Configure(string appId, AppOptions options, string[] zoneIds)
 		{
 			ConfiguredAppId = appId;
-			ConfiguredOptions = options;
 			zones.Clear();
 			if (zoneIds != null)
 				foreach (string zone in zoneIds)
@@ -104,14 +99,6 @@ namespace AdColony
 			OnOpened?.Invoke(ad);
 			OnRewardGranted?.Invoke(ad.zoneId, ViewerWatchesToEnd, "", 1);
 			OnClosed?.Invoke(ad);
-		}
-
-		/// <summary>Host side: the ad expires unshown, as a loaded ad does after a while.</summary>
-		public static void Expire(InterstitialAd ad)
-		{
-			if (ad == null || ad.expired) return;
-			ad.expired = true;
-			OnExpiring?.Invoke(ad);
 		}
 	}
 }

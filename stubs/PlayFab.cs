@@ -40,9 +40,6 @@ namespace PlayFab
 		public static string StoredValue(string playFabId, string key) =>
 			playFabId != null && byId.TryGetValue(playFabId, out Account a) && a.data.TryGetValue(key, out string v) ? v : null;
 
-		/// <summary>Host side: the number of accounts made in this run.</summary>
-		public static int AccountCount => byId.Count;
-
 		public static void LoginWithFacebook(LoginWithFacebookRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback) =>
 			Login("Facebook", request.AccessToken, request.CreateAccount, resultCallback, errorCallback);
 

@@ -166,9 +166,6 @@ namespace UnityEngine.Purchasing
 		/// <summary>For tests only: the next purchase (and only that one) is paid.</summary>
 		public static void PayNextPurchaseInTest() => payNext = true;
 
-		/// <summary>Host side: whether a paid purchase of that product was made in this run.</summary>
-		public static bool IsOwned(string productId) => owned.Contains(productId);
-
 		/// <summary>The store's answer to a purchase. A store from before a reset is gone and
 		/// answers nothing.</summary>
 		internal static void Purchase(Store store, string productId)

@@ -27,7 +27,7 @@ namespace Rewired
 		{
 			if (!byId.TryGetValue(playerId, out Player p))
 			{
-				p = new Player(playerId);
+				p = new Player();
 				byId[playerId] = p;
 			}
 			return p;
@@ -40,9 +40,7 @@ namespace Rewired
 	{
 		readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-		public readonly int id;
-
-		internal Player(int id) { this.id = id; }
+		internal Player() { }
 
 		/// <summary>The axis's value; 0 for an axis never fed.</summary>
 		public float GetAxis(string actionName) =>

@@ -11,14 +11,10 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string stateName;
-
-		public bool IsName(string name) => stateName == name;
 	}
 
 	public class StateMachineBehaviour : ScriptableObject
 	{
-		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
@@ -63,11 +59,7 @@ namespace UnityEngine
 		public void Play(string stateName)
 		{
 			currentState = stateName;
-			if (states.TryGetValue(stateName, out var state))
-			{
-				stateEnds = Time.time + state.Key;
-				foreach (StateMachineBehaviour b in state.Value) b.OnStateEnter(this, new AnimatorStateInfo { stateName = stateName }, 0);
-			}
+			if (states.TryGetValue(stateName, out var state)) stateEnds = Time.time + state.Key;
 		}
 
 		internal override void EngineUpdate(float dt)
@@ -75,7 +67,7 @@ namespace UnityEngine
 			if (!states.TryGetValue(currentState, out var state) || Time.time < stateEnds) return;
 			string ended = currentState;
 			currentState = "";
-			foreach (StateMachineBehaviour b in state.Value) b.OnStateExit(this, new AnimatorStateInfo { stateName = ended }, 0);
+			foreach (StateMachineBehaviour b in state.Value) b.OnStateExit(this, new AnimatorStateInfo(), 0);
 			StateEnded?.Invoke(ended);
 		}
 

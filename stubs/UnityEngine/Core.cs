@@ -75,7 +75,6 @@ namespace UnityEngine
 		public Transform transform => ownTransform;
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
-		public bool activeInHierarchy => active;
 
 		public void SetActive(bool value) => Engine.SetActive(this, value);
 
@@ -157,8 +156,6 @@ namespace UnityEngine
 
 		/// <summary>The engine's own work when an engine component is turned on or off.</summary>
 		internal virtual void EnabledChanged() { }
-
-		public bool isActiveAndEnabled => gameObject.active && isEnabled;
 	}
 
 	/// <summary>A script. Its messages (Awake, OnEnable, Start, Update, FixedUpdate, OnDisable) are
@@ -183,7 +180,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
 	}
 
 	/// <summary>A pose in the world, or relative to a parent it moves with (the parent's scale is not

@@ -12,10 +12,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 
-		/// <summary>How many times Play was called.</summary>
-		public int timesPlayed { get; private set; }
-
-		public void Play() { isPlaying = true; timesPlayed++; }
+		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
 	}
 
@@ -56,7 +53,6 @@ namespace UnityEngine
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out int v) ? v : defaultValue;
 		public static void SetInt(string key, int value) => ints[key] = value;
-		public static bool HasKey(string key) => ints.ContainsKey(key);
 		public static void Save() { }
 		public static void DeleteAll() => ints.Clear();
 	}
@@ -70,7 +66,6 @@ namespace UnityEngine
 	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1f : 0f;
 	}
 
 	public static class Application
@@ -135,7 +130,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool isLoaded => IsValid();
 		public bool IsValid() => name != null && SceneManager.loaded.Contains(buildIndex);
 	}
 

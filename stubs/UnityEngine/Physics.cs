@@ -169,8 +169,6 @@ namespace UnityEngine.AI
 		Vector3 target;
 		bool hasPath, stopped;
 
-		public bool hasPathToDestination => hasPath;
-
 		/// <summary>Only an enabled agent can be stopped or started; on a disabled one this does
 		/// nothing.</summary>
 		public bool isStopped
