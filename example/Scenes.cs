@@ -548,6 +548,7 @@ public static class Scenes
 		ctf.CharactersSprite = Sprites("Character", 16);
 
 		scene.Animals = new AnimalAI[count];
+		ctf.CharacterTransform = new Transform[count];
 		var animalObjs = new GameObject[count];
 		for (int i = 0; i < count; i++)
 		{
@@ -557,7 +558,6 @@ public static class Scenes
 			AnimalAI ai = scene.Animals[i] = Body(animal.AddComponent<AnimalAI>(), i, animal.AddComponent<Animator>(), cameraObj);
 			ai.AnimalControlable = false;
 			ai.CTF = ctf;
-			ctf.CharacterTransform = ctf.CharacterTransform ?? new Transform[count];
 			ctf.CharacterTransform[i] = animal.transform;
 			ctf.Character_Original_RID[i] = 1 + i % 3;
 			ctf.Character_FX_3DRadar_RID[i] = animal.AddComponent<FX_3DRadar_RID>();

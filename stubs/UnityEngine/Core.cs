@@ -73,7 +73,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform => ownTransform;
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 
 		public void SetActive(bool value) => Engine.SetActive(this, value);
