@@ -585,25 +585,22 @@ public static class Scenes
 	/// <summary>An object the scene leaves hidden until the game shows it.</summary>
 	static GameObject Blank(string name) => new GameObject(name);
 
-	static GameObject[] Blanks(string name, int n)
+	/// <summary>n parts made one by one, named name0, name1 and so on.</summary>
+	static T[] Many<T>(string name, int n, Func<string, T> make)
 	{
-		var objs = new GameObject[n];
-		for (int i = 0; i < n; i++) objs[i] = Blank(name + i);
-		return objs;
+		var parts = new T[n];
+		for (int i = 0; i < n; i++) parts[i] = make(name + i);
+		return parts;
 	}
 
+	static GameObject[] Blanks(string name, int n) => Many(name, n, Blank);
 	static Text Text(string name) => Add<Text>(name);
 	static Image Image(string name) => Add<Image>(name);
-	static Text[] Texts(string name, int n) { var t = new Text[n]; for (int i = 0; i < n; i++) t[i] = Text(name + i); return t; }
-	static Image[] Images(string name, int n) { var t = new Image[n]; for (int i = 0; i < n; i++) t[i] = Image(name + i); return t; }
+	static Text[] Texts(string name, int n) => Many(name, n, Text);
+	static Image[] Images(string name, int n) => Many(name, n, Image);
 
 	/// <summary>Blank placeholders for missing art, each named for what it would show.</summary>
-	static Sprite[] Sprites(string name, int n)
-	{
-		var sprites = new Sprite[n];
-		for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = name + i };
-		return sprites;
-	}
+	static Sprite[] Sprites(string name, int n) => Many(name, n, s => new Sprite { name = s });
 
 	static void Slides(Animation ani, GameObject button, string up, string down)
 	{

@@ -7,13 +7,20 @@ using Xunit;
 /// <summary>The menu and the capture-the-flag round; characters 2 and 9 are always playable.</summary>
 public class RoundTests
 {
+	/// <summary>A round begun with the given character picked on the menu.</summary>
+	static GameScene Playing(int player)
+	{
+		GameScene scene = Scenes.Build(Scenes.Round);
+		Engine.Frame();
+		scene.Menu.PlayMe(player);
+		return scene;
+	}
+
 	/// <summary>A round with only the given characters (the first one the player), its flag held by
 	/// the second.</summary>
 	static GameScene RoundWith(params int[] characters)
 	{
-		GameScene scene = Scenes.Build(Scenes.Round);
-		Engine.Frame();
-		scene.Menu.PlayMe(characters[0]);
+		GameScene scene = Playing(characters[0]);
 		for (int i = 0; i < 15; i++) scene.Animals[i].gameObject.SetActive(characters.Contains(i));
 		scene.Animals[characters[1]].transform.position = scene.CTF.FlagTransform.position;
 		for (int i = 0; i < 10 && !scene.CTF.InHand; i++) Engine.Frame();
@@ -81,9 +88,7 @@ public class RoundTests
 	[Fact]
 	public void PlayMeStartsTheRoundWithTheChosenCharacter()
 	{
-		GameScene scene = Scenes.Build(Scenes.Round);
-		Engine.Frame();
-		scene.Menu.PlayMe(9);
+		GameScene scene = Playing(9);
 		Assert.Equal(new[] { 9 }, Enumerable.Range(0, 15).Where(i => scene.Animals[i].AnimalControlable));
 		Assert.Equal(new[] { 9 }, Enumerable.Range(0, 15).Where(i => scene.CTF.Character_FX_3DRadar_RID[i].IsPlayer));
 		Assert.Equal(9, scene.CTF.CharacterControlableNo);
@@ -100,9 +105,7 @@ public class RoundTests
 	[Fact]
 	public void CaptureTheFlagScoresPickupStealAndHome()
 	{
-		GameScene scene = Scenes.Build(Scenes.Round);
-		Engine.Frame();
-		scene.Menu.PlayMe(9);
+		GameScene scene = Playing(9);
 		CTF ctf = scene.CTF;
 		Vector3[] spawns = scene.SceneController.Spawns.Select(t => t.position).ToArray();
 		Vector3[] boosters = ctf.SpeedBoosterTransform.Select(t => t.position).ToArray();
@@ -180,9 +183,7 @@ public class RoundTests
 	[Fact]
 	public void RankingTiesShareTheBetterRank()
 	{
-		GameScene scene = Scenes.Build(Scenes.Round);
-		Engine.Frame();
-		scene.Menu.PlayMe(9);
+		GameScene scene = Playing(9);
 		CTF ctf = scene.CTF;
 		int[] scores = { 7, 0, 7, 0, 5, 0, 0, 7, 0, 5, 0, 0, 0, 0, 0 };
 		scores.CopyTo(ctf.CharacterScore, 0);

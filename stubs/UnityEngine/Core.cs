@@ -287,7 +287,7 @@ namespace UnityEngine
 			if (value) WakeAll(go);
 			else
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && mb.live) { mb.live = false; mb.Send("OnDisable"); }
+					if (c is MonoBehaviour mb) Disable(mb);
 		}
 
 		static void WakeAll(GameObject go)
@@ -306,11 +306,18 @@ namespace UnityEngine
 			if (mb.enabled && !mb.live && mb.gameObject.active) { mb.live = true; mb.Send("OnEnable"); }
 		}
 
+		static void Disable(MonoBehaviour mb)
+		{
+			if (!mb.live) return;
+			mb.live = false;
+			mb.Send("OnDisable");
+		}
+
 		internal static void EnabledChanged(MonoBehaviour mb)
 		{
 			if (!mb.gameObject.active || mb.destroyed) return;
 			if (mb.enabled) Wake(mb);
-			else if (mb.live) { mb.live = false; mb.Send("OnDisable"); }
+			else Disable(mb);
 		}
 
 		internal static MethodInfo Message(Type type, string name)
@@ -373,7 +380,7 @@ namespace UnityEngine
 				if (entry.Key is GameObject go) DestroyNow(go);
 				else if (entry.Key is Component c && !c.destroyed)
 				{
-					if (c is MonoBehaviour mb && mb.live) { mb.live = false; mb.Send("OnDisable"); }
+					if (c is MonoBehaviour mb) Disable(mb);
 					c.destroyed = true;
 					c.gameObject.components.Remove(c);
 					components.Remove(c);
