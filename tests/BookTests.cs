@@ -147,6 +147,6 @@ public class BookTests
 		tryMe.TryMeNext();
 		Assert.Equal(1, tryMe.TryMeNo);
 		tryMe.TryMeClicked();
-		Assert.StartsWith("https://itunes.apple.com/", Assert.Single(Application.openedURLs));
+		Assert.EndsWith("?mt=12", Assert.Single(Application.openedURLs));
 	}
 }
