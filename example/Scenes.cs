@@ -24,6 +24,8 @@ public class GameScene
 	public PlayFabLogin Login;
 	public PlayFabControl Cloud;
 	public ReloadLvl Reload;
+	public W10Ads W10Ads;
+	public VideoWatchLife VideoWatchLife;
 	public AnimalAI[] Animals;
 	public GameObject Ground;
 
@@ -140,6 +142,12 @@ public static class Scenes
 		scene.Login.SceneController = sc;
 
 		scene.Reload = Add<ReloadLvl>("ReloadLvl");
+		scene.W10Ads = Add<W10Ads>("W10Ads");
+		scene.W10Ads.Script = sc;
+		VideoWatchLife watch = scene.VideoWatchLife = Add<VideoWatchLife>("VideoWatchLife");
+		watch.VideoButtonObj = Make("VideoButton", Vector3.zero);
+		watch.LifesNo = Text("LifesNo");
+		watch.SceneController = sc;
 
 		// The menu belongs to the round's edition; the other keeps it hidden for the store's status
 		// text and its buy screen.

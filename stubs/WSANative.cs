@@ -1,6 +1,7 @@
 // Stand-in for the WSANative advertising package of the Windows store: interstitial ads from
 // several networks and one banner per network. There is no network: an initialised network's
-// request is ready at once, and showing it raises the end of the ad at once.
+// request is ready at once, and showing it raises the end of the ad at once. A shown Vungle ad
+// stays ready, since that network caches its next ad itself; a shown Microsoft ad is used up.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -52,10 +53,12 @@ namespace CI.WSANative.Advertising
 			AdReady?.Invoke(type);
 		}
 
-		/// <summary>Shows a ready ad: Completed (Cancelled when the viewer leaves early); it is used up.</summary>
+		/// <summary>Shows a ready ad: Completed (Cancelled when the viewer leaves early); it is used
+		/// up, but for Vungle's.</summary>
 		public static void ShowAd(WSAInterstitialAdType type)
 		{
-			if (!ready.Remove(type)) return;
+			if (!ready.Contains(type)) return;
+			if (type != WSAInterstitialAdType.Vungle) ready.Remove(type);
 			if (ViewerWatchesToEnd) Completed?.Invoke(type);
 			else Cancelled?.Invoke(type);
 		}

@@ -134,31 +134,37 @@ public class StoreTests
 		Assert.Equal(0, filled);
 	}
 
-	/// <summary>J32: the Windows ads: both networks become ready, showing one pauses the music and its
-	/// end rewards (or a cancel resumes); banners are made top or bottom at the device's size, shown
-	/// and hidden.</summary>
+	/// <summary>J32: the Windows ads: both networks become ready; showing one pauses the music, and
+	/// its end refills the vital that is lowest then and resumes the game, ad after ad; banners are
+	/// made top or bottom at the device's size, shown and hidden.</summary>
 	[Fact]
 	public void WindowsAdsRewardAndBannersFollowTheDevice()
 	{
 		GameScene scene = Started(Scenes.Vitals);
 		SceneController sc = scene.SceneController;
+		W10Ads ads = scene.W10Ads;
 		sc.AndroidVersion = false;
 		sc.Win10MobileVersion = true;
-		var go = new GameObject("W10Ads");
-		W10Ads ads = go.AddComponent<W10Ads>();
-		ads.Script = sc;
-		Engine.Activate(go);
-		Engine.Frame();
 		Assert.True(WSANativeInterstitialAd.IsInitialised(WSAInterstitialAdType.Vungle) && WSANativeInterstitialAd.IsInitialised(WSAInterstitialAdType.Microsoft));
-		ads.RequestAd();
-		Assert.True(ads.isVungleReadyAd && ads.isMicroSoftReadyAd);
-		scene.States[0].Food = 10;
-		sc.RewardsChoose();
 		bool silentDuring = false;
 		WSANativeInterstitialAd.Completed += type => silentDuring = sc.MusicTheme.volume == 0f && !sc.MusicTheme.isPlaying && sc.Pause;
+		ads.RequestAd();
+		Assert.True(ads.isVungleReadyAd && ads.isMicroSoftReadyAd);
+		// Drawn from this seed, both ads are Vungle's, which the network keeps ready.
+		UnityEngine.Random.InitState(1);
+		scene.States[0].Food = 10;
+		sc.RewardsChoose();
 		ads.AdShow();
 		Assert.True(silentDuring);
 		Assert.Equal(100, scene.States[0].Food);
+		Assert.False(sc.Pause);
+		ads.RequestAd();
+		scene.States[0].Water = 5;
+		sc.RewardsChoose();
+		silentDuring = false;
+		ads.AdShow();
+		Assert.True(silentDuring);
+		Assert.Equal(100, scene.States[0].Water);
 		Assert.False(sc.Pause);
 
 		ads.InitialiseBannerMicrosoftAd();

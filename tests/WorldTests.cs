@@ -57,14 +57,9 @@ public class WorldTests
 	[Fact]
 	public void VideoForLifeButtonHidesWhileLivesAreLeft()
 	{
-		Engine.Reset();
-		var go = new GameObject("VideoWatchLife");
-		VideoWatchLife watch = go.AddComponent<VideoWatchLife>();
-		watch.VideoButtonObj = new GameObject("VideoButton");
+		VideoWatchLife watch = Scenes.Build(Scenes.Round).VideoWatchLife;
 		watch.VideoButtonObj.SetActive(true);
-		watch.LifesNo = go.AddComponent<Text>();
 		watch.LifesNo.text = "0";
-		Engine.Activate(go);
 		Engine.Frame();
 		Assert.True(watch.VideoButtonObj.activeSelf);
 		watch.LifesNo.text = "2";
