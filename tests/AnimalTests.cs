@@ -2,18 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneStart;
 
 /// <summary>The animals of the vitals edition: animal 0 is the player (a herbivore), 6 a playable
 /// meat eater, 8 the kids character.</summary>
 public class AnimalTests
 {
-	static GameScene Started()
-	{
-		GameScene scene = Scenes.Build(Scenes.Vitals);
-		Engine.Frame();
-		return scene;
-	}
-
 	/// <summary>Stops an AI animal where it is put, as one standing still.</summary>
 	static void Hold(AnimalAI ai, Vector3 at)
 	{

@@ -2,18 +2,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static SceneStart;
 
 /// <summary>The book of the vitals edition, its puzzles and its promotions. Animal 0 is the player;
 /// animals 0, 6 and 8 are playable, the others locked.</summary>
 public class BookTests
 {
-	static GameScene Started(bool keepPrefs = false)
-	{
-		GameScene scene = Scenes.Build(Scenes.Vitals, 1, keepPrefs);
-		Engine.Frame();
-		return scene;
-	}
-
 	/// <summary>J21: opening the book pauses the game and shows it, with the options the first time
 	/// only (remembered for the next run); Resume closes it; Play As Me hands control to a playable
 	/// animal; a locked animal offers itself for sale and shows the padlock.</summary>

@@ -3,6 +3,7 @@ using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static SceneStart;
 
 /// <summary>The menu and the capture-the-flag round; characters 2 and 9 are always playable.</summary>
 public class RoundTests
@@ -10,8 +11,7 @@ public class RoundTests
 	/// <summary>A round begun with the given character picked on the menu.</summary>
 	static GameScene Playing(int player)
 	{
-		GameScene scene = Scenes.Build(Scenes.Round);
-		Engine.Frame();
+		GameScene scene = Started(Scenes.Round);
 		scene.Menu.PlayMe(player);
 		return scene;
 	}
@@ -244,8 +244,7 @@ public class RoundTests
 	[Fact]
 	public void MusicSwitchPlaysOrStopsTheThemeWithItsMarker()
 	{
-		GameScene scene = Scenes.Build(Scenes.Round);
-		Engine.Frame();
+		GameScene scene = Started(Scenes.Round);
 		MusicOnOff music = scene.Music;
 		AudioSource theme = scene.SceneController.MusicTheme;
 		Assert.True(theme.isPlaying && music.MusicOnObj.activeSelf && !music.MusicOffObj.activeSelf);

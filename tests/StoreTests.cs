@@ -5,18 +5,12 @@ using PlayFab;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static SceneStart;
 
 /// <summary>Purchases, rewarded video, the Windows ads, and login with cloud data, through the
 /// stand-ins. Both scenes play the free Android build.</summary>
 public class StoreTests
 {
-	static GameScene Started(string edition)
-	{
-		GameScene scene = Scenes.Build(edition);
-		Engine.Frame();
-		return scene;
-	}
-
 	/// <summary>J30: the store starts with the edition's products; the store declines a purchase,
 	/// which says so and unlocks nothing, in this run or the next; a purchase that a test makes pay
 	/// unlocks its character, or all of them, and restoring on an Apple platform delivers it again.</summary>
