@@ -1,7 +1,7 @@
 // Stand-in for the game engine (not the engine itself): objects, components, behaviours and the
 // frame loop that a host (the example or a test) drives. Objects are built inactive, their fields
-// set, then activated, as a scene hands its saved fields in before Awake. There is no hierarchy:
-// each object stands alone in the world.
+// set, then activated, as a scene hands its saved fields in before Awake. The only hierarchy is a
+// transform's parent, which it moves with: activating or destroying an object leaves others as they are.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
