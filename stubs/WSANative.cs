@@ -1,7 +1,6 @@
 // Stand-in for the WSANative advertising package of the Windows store: interstitial ads from
 // several networks and one banner per network. There is no network: an initialised network's
-// request is ready at once, and showing it raises the end of the ad at once. A shown Vungle ad
-// stays ready, since that network caches its next ad itself; a shown Microsoft ad is used up.
+// request is ready at once, and showing it raises the end of the ad at once and uses it up.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -54,11 +53,11 @@ namespace CI.WSANative.Advertising
 		}
 
 		/// <summary>Shows a ready ad: Completed (Cancelled when the viewer leaves early); it is used
-		/// up, but for Vungle's.</summary>
+		/// up.</summary>
 		public static void ShowAd(WSAInterstitialAdType type)
 		{
 			if (!ready.Contains(type)) return;
-			if (type != WSAInterstitialAdType.Vungle) ready.Remove(type);
+			ready.Remove(type);
 			if (ViewerWatchesToEnd) Completed?.Invoke(type);
 			else Cancelled?.Invoke(type);
 		}

@@ -142,5 +142,17 @@ public class BookTests
 		Assert.Equal(1, tryMe.TryMeNo);
 		tryMe.TryMeClicked();
 		Assert.EndsWith("?mt=12", Assert.Single(Application.openedURLs));
+
+		// The universal build opens one link for each promotion, from the iPad list drawn here.
+		tryMe.SceneController.MacVersion = false;
+		tryMe.SceneController.UniversalVersion = true;
+		foreach (int shown in new[] { 9, 11 })
+		{
+			Application.openedURLs.Clear();
+			tryMe.TryMeNo = shown;
+			UnityEngine.Random.InitState(13);
+			tryMe.TryMeClicked();
+			Assert.EndsWith("?mt=8", Assert.Single(Application.openedURLs));
+		}
 	}
 }

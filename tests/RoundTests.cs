@@ -1,6 +1,7 @@
 using System.Linq;
 using ChartboostSDK;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 using static SceneStart;
@@ -132,16 +133,32 @@ public class RoundTests
 		for (int i = 0; i < 60 && ctf.InHandNo == 4; i++)
 		{
 			rival.position = carrier.position + Vector3.right;
+			// Seeded so that the stealing frame's chase roll comes up.
+			Random.InitState(13);
 			Engine.Frame();
 		}
 		Assert.Equal(6, ctf.InHandNo);
 		Assert.Equal(ctf.Character_Original_RID[4], ctf.Character_FX_3DRadar_RID[4].MainClass[0]);
+		NavMeshAgent thief = scene.Animals[6].AnimalNavMeshAgent;
+		Assert.Equal((ctf.HomeBaseTransform.position, 0.9f * scene.Animals[6].MaxSpeed), (thief.destination, thief.speed));
 
 		rival.position = ctf.HomeBaseTransform.position;
 		for (int i = 0; i < 6 && ctf.InHand; i++) Engine.Frame();
 		Assert.False(ctf.InHand);
 		Assert.Equal(1, ctf.CharacterScore[6]);
 		Assert.True(ctf.HomeBaseAudioSource.isPlaying && ctf.FlagSpawnObj.activeSelf);
+
+		// The player who carries is slowed to 9, and back to 11 once robbed.
+		scene = RoundWith(9, 9, 6);
+		ctf = scene.CTF;
+		Assert.Equal(9f, scene.Animals[9].MaxSpeed);
+		for (int i = 0; i < 300 && ctf.InHandNo == 9; i++)
+		{
+			scene.Animals[6].transform.position = scene.Animals[9].transform.position + Vector3.right;
+			Engine.Frame();
+		}
+		Assert.Equal(6, ctf.InHandNo);
+		Assert.Equal(11f, scene.Animals[9].MaxSpeed);
 	}
 
 	/// <summary>A booster speeds the player to 18 for 40 of its turns, then back to 11; an AI heads
@@ -176,6 +193,14 @@ public class RoundTests
 		Assert.False(ctf.SpeedBoosterObj[1].activeSelf);
 		for (int i = 0; i < 3; i++) Hold();
 		Assert.Equal(18f, scene.Animals[6].AnimalNavMeshAgent.speed);
+
+		// An AI carrier that takes a booster on its way heads home again.
+		carrier.position = ctf.SpeedBoosterTransform[2].position + new Vector3(10f, 0f, 0f);
+		void Alone() { scene.Animals[6].transform.position = new Vector3(-90f, 0f, -90f); Engine.Frame(); }
+		for (int i = 0; i < 300 && !ctf.SpeedBoosting[4]; i++) Alone();
+		Assert.True(ctf.SpeedBoosting[4]);
+		for (int i = 0; i < 3; i++) Alone();
+		Assert.Equal(ctf.HomeBaseTransform.position, scene.Animals[4].AnimalNavMeshAgent.destination);
 	}
 
 	/// <summary>The ranking: ties share the better rank, past RankingNeededNo it shows in trouble,

@@ -144,7 +144,7 @@ public class StoreTests
 		WSANativeInterstitialAd.Completed += type => silentDuring = sc.MusicTheme.volume == 0f && !sc.MusicTheme.isPlaying && sc.Pause;
 		ads.RequestAd();
 		Assert.True(ads.isVungleReadyAd && ads.isMicroSoftReadyAd);
-		// Drawn from this seed, both ads are Vungle's, which the network keeps ready.
+		// Drawn from this seed, both ads are Vungle's.
 		UnityEngine.Random.InitState(1);
 		scene.States[0].Food = 10;
 		sc.RewardsChoose();
@@ -160,6 +160,16 @@ public class StoreTests
 		Assert.True(silentDuring);
 		Assert.Equal(100, scene.States[0].Water);
 		Assert.False(sc.Pause);
+
+		// A video for a character unlocks it, once per video.
+		GameScene round = Started(Scenes.Round);
+		foreach (int character in new[] { 7, 8 })
+		{
+			round.Menu.WatchVideoCharacter(character);
+			round.W10Ads.RequestAd();
+			round.W10Ads.AdShow();
+			Assert.Equal(1, PlayerPrefs.GetInt("UnlockedItem" + character));
+		}
 
 		ads.InitialiseBannerMicrosoftAd();
 		ads.CreateBannerTopAd();
@@ -194,6 +204,11 @@ public class StoreTests
 		Assert.Equal(id, PlayFabClientAPI.SessionPlayFabId);
 		Assert.Equal(77, cloud.BestScore[2]);
 		Assert.True(cloud.OldDataRead);
+
+		// Data not marked complete, with no reload key, is uploaded again.
+		cloud.SetSingleUserData("dataComplete", "False");
+		cloud.GoogleLogin();
+		Assert.Equal("True", PlayFabClientAPI.StoredValue(id, "dataComplete"));
 	}
 
 	/// <summary>A device with no id cannot log in: the login panel hides. On iOS the device login is

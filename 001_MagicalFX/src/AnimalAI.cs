@@ -271,9 +271,10 @@ public class AnimalAI : MonoBehaviour {
 								ChaseFishStop();
 							}
 							Distance = Vector3.Distance(AnimalTransform.position, FishTransform[FishNearNo].position);
-							// Within 3.15 units the animal stops and starts eating; AnimalEating
-							// then skips this block until ChaseFishStop clears it.
-							if(Distance<3.15f) {
+							// Within 3.15 units, unless the chase just ended, the animal stops
+							// and starts eating; AnimalEating then skips this block until
+							// ChaseFishStop clears it.
+							if(AnimalChasingFish && Distance<3.15f) {
 								AnimalNavMeshAgent.speed = 0;
 								AnimalNavMeshAgent.velocity = Vector3.zero;
 								if(AnimalNavMeshAgent.enabled) {

@@ -107,14 +107,14 @@ public class CTF : MonoBehaviour
         CharacterRankingText.text = "1st";
 
         InHand = false;
-        // Clears 15 character slots, but the two score texts only for indices 0 to 13, so those
-        // text arrays need at least 14 entries and the state arrays at least 15.
+        // Clears 15 character slots and their score texts, but the pause ranking's score texts
+        // only for slots 0 to 13, so that text array needs at least 14 entries and the others 15.
         for( int i = 0 ; i < 15 ; i++)
         {
             CharacterScore[i] = 0;
+            CharacterScoreText[i].text = "0";
             if (i < 14)
             {
-                CharacterScoreText[i].text = "0";
                 CharacterRankingScoreText[i].text = "0";
             }
             ChasingFlag[i] = false;
@@ -181,6 +181,11 @@ public class CTF : MonoBehaviour
                     }
                     return;
                 }
+                // An AI carrier done with a booster heads home again.
+                if (TakingFlagHome[CharacterTestNo])
+                {
+                    AnimalAI[CharacterTestNo].AnimalNavMeshAgent.destination = HomeBaseTransform.position;
+                }
 
                 // FlagTakenCountNo counts cycles since the last pickup or steal, capped at 200.
                 // Steals are only allowed above 75, which gives the new carrier a grace period so
@@ -203,6 +208,10 @@ public class CTF : MonoBehaviour
                             if (CharacterHoldWeaponsObj[InHandNo] != null)
                             {
                                 CharacterHoldWeaponsObj[InHandNo].SetActive(true);
+                            }
+                            if (InHandNo == CharacterControlableNo)
+                            {
+                                AnimalAI[InHandNo].MaxSpeed = 11f;
                             }
                             Character_FX_3DRadar_RID[InHandNo].MainClass[0] = Character_Original_RID[InHandNo];
                             TakingFlagHome[InHandNo] = false;
@@ -235,6 +244,8 @@ public class CTF : MonoBehaviour
                                 // set in NewSpawn.
                                 AnimalAI[CharacterTestNo].MaxSpeed = 9f;
                             }
+                            // The new carrier neither rolls to chase itself nor wanders off this turn.
+                            return;
                         }
                         if (ChasingFlag[CharacterTestNo])
                         {
@@ -633,13 +644,17 @@ public class CTF : MonoBehaviour
                 CharacterRanking[i] = CurrentRanking;
 
                 CharactersImage[CurrentRanking].sprite = CharactersSprite[i];
-                // From round 2 on, inactive characters are greyed out. Active ones keep their
-                // current colour, which is only set to the on colour in round 1.
+                // From round 2 on, inactive characters are greyed out and active ones take the on
+                // colour; in round 1 all take the on colour.
                 if (SceneController.RoundNo > 1)
                 {
                     if (!SceneController.CharacterObj[i].activeSelf)
                     {
                         CharactersImage[CurrentRanking].color = RankCharacterOffCol;
+                    }
+                    else
+                    {
+                        CharactersImage[CurrentRanking].color = RankCharacterOnCol;
                     }
                 }
                 else

@@ -92,7 +92,7 @@ public class PlayFabControl : MonoBehaviour
         {
             StoreOldData();
         }
-        else if (((result.Data["dataComplete"].Value == "True")) || ((result.Data["dataReload"].Value == "True")))
+        else if (((result.Data["dataComplete"].Value == "True")) || ((result.Data.ContainsKey("dataReload") && result.Data["dataReload"].Value == "True")))
         {
             GetUserData();
         }
@@ -148,6 +148,8 @@ public class PlayFabControl : MonoBehaviour
 
           }, error => {
 
+              Debug.Log("Error Lost User Data... " + Value1);
+
           });
       }
 
@@ -170,6 +172,8 @@ public class PlayFabControl : MonoBehaviour
           {
 
           }, error => {
+
+              Debug.Log("Error Lost Level Data... " + Levelno.ToString());
 
           });
 

@@ -192,7 +192,7 @@ public class TryMe : MonoBehaviour
                 {
                     Application.OpenURL("https://itunes.apple.com/app/4x4-safari-2-for-ipad-free/id552798332?mt=8");
                 }
-                if (TryMeNo == 9)
+                if (TryMeNo == 11)
                 {
                     Application.OpenURL("https://itunes.apple.com/app/dinosaur-safari-for-ipad-free/id467607764?mt=8");
                 }

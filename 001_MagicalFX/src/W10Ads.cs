@@ -89,14 +89,8 @@ public class W10Ads : MonoBehaviour
         // Set our AdReady
         isMicroSoftReadyAd = false;
 		
-        WSANativeInterstitialAd.AdReady += (adType) =>
-        {
-            if (adType == WSAInterstitialAdType.Microsoft)
-                isMicroSoftReadyAd = true;
-				
-            if (adType == WSAInterstitialAdType.Vungle)
-                isVungleReadyAd = true;
-        };
+        WSANativeInterstitialAd.AdReady -= OnAdReady;
+        WSANativeInterstitialAd.AdReady += OnAdReady;
 
         if (!isVungleReadyAd)
         {
@@ -104,6 +98,32 @@ public class W10Ads : MonoBehaviour
            
         }
         WSANativeInterstitialAd.RequestAd(WSAInterstitialAdType.Microsoft);
+    }
+
+    void OnAdReady(WSAInterstitialAdType adType)
+    {
+        if (adType == WSAInterstitialAdType.Microsoft)
+            isMicroSoftReadyAd = true;
+
+        if (adType == WSAInterstitialAdType.Vungle)
+            isVungleReadyAd = true;
+    }
+
+    void OnAdCompleted(WSAInterstitialAdType adType)
+    {
+        Script.VideoSucuess();
+    }
+
+    void OnAdCancelled(WSAInterstitialAdType adType)
+    {
+        Script.VideoFailed();
+    }
+
+    void OnDestroy()
+    {
+        WSANativeInterstitialAd.AdReady -= OnAdReady;
+        WSANativeInterstitialAd.Completed -= OnAdCompleted;
+        WSANativeInterstitialAd.Cancelled -= OnAdCancelled;
     }
 
     public void PauseAudio()
@@ -122,17 +142,11 @@ public class W10Ads : MonoBehaviour
         if (!isVungleReadyAd && !isMicroSoftReadyAd)
             return;
 
-        WSANativeInterstitialAd.Completed += (adType) =>
-        {
+        WSANativeInterstitialAd.Completed -= OnAdCompleted;
+        WSANativeInterstitialAd.Completed += OnAdCompleted;
 
-            Script.VideoSucuess();
-				};
-
-        WSANativeInterstitialAd.Cancelled += (adType) =>
-        {
-
-			Script.VideoFailed();
-				};
+        WSANativeInterstitialAd.Cancelled -= OnAdCancelled;
+        WSANativeInterstitialAd.Cancelled += OnAdCancelled;
 
         if (isVungleReadyAd && isMicroSoftReadyAd)
         {
@@ -141,6 +155,7 @@ public class W10Ads : MonoBehaviour
             if (i < 5)
             {
                 PauseAudio();
+                isVungleReadyAd = false;
                 WSANativeInterstitialAd.ShowAd(WSAInterstitialAdType.Vungle);
             }
             else
@@ -152,6 +167,7 @@ public class W10Ads : MonoBehaviour
         else if (isVungleReadyAd)
         {
             PauseAudio();
+            isVungleReadyAd = false;
             WSANativeInterstitialAd.ShowAd(WSAInterstitialAdType.Vungle);
         }
         else if (isMicroSoftReadyAd)

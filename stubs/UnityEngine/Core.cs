@@ -157,8 +157,8 @@ namespace UnityEngine
 		internal virtual void EnabledChanged() { }
 	}
 
-	/// <summary>A script. Its messages (Awake, OnEnable, Start, Update, FixedUpdate, OnDisable) are
-	/// found by name, public or not, and called by the engine as the engine does.</summary>
+	/// <summary>A script. Its messages (Awake, OnEnable, Start, Update, FixedUpdate, OnDisable,
+	/// OnDestroy) are found by name, public or not, and called by the engine as the engine does.</summary>
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, live;
@@ -287,7 +287,7 @@ namespace UnityEngine
 			if (value) WakeAll(go);
 			else
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb) Disable(mb);
+					if (c is MonoBehaviour mb) { Disable(mb); if (mb.awoken) mb.Send("OnDestroy"); }
 		}
 
 		static void WakeAll(GameObject go)
@@ -380,7 +380,7 @@ namespace UnityEngine
 				if (entry.Key is GameObject go) DestroyNow(go);
 				else if (entry.Key is Component c && !c.destroyed)
 				{
-					if (c is MonoBehaviour mb) Disable(mb);
+					if (c is MonoBehaviour mb) { Disable(mb); if (mb.awoken) mb.Send("OnDestroy"); }
 					c.destroyed = true;
 					c.gameObject.components.Remove(c);
 					components.Remove(c);
@@ -394,7 +394,12 @@ namespace UnityEngine
 			if (go.destroyed) return;
 			SetActive(go, false);
 			go.destroyed = true;
-			foreach (Component c in go.components) { c.destroyed = true; components.Remove(c); }
+			foreach (Component c in go.components)
+			{
+				if (c is MonoBehaviour mb && mb.awoken) mb.Send("OnDestroy");
+				c.destroyed = true;
+				components.Remove(c);
+			}
 			objects.Remove(go);
 		}
 
