@@ -52,12 +52,10 @@ namespace CI.WSANative.Advertising
 			AdReady?.Invoke(type);
 		}
 
-		/// <summary>Shows a ready ad: Completed (Cancelled when the viewer leaves early); it is used
-		/// up.</summary>
+		/// <summary>Shows a ready ad: Completed (Cancelled when the viewer leaves early); it is used up.</summary>
 		public static void ShowAd(WSAInterstitialAdType type)
 		{
-			if (!ready.Contains(type)) return;
-			ready.Remove(type);
+			if (!ready.Remove(type)) return;
 			if (ViewerWatchesToEnd) Completed?.Invoke(type);
 			else Cancelled?.Invoke(type);
 		}

@@ -287,7 +287,7 @@ namespace UnityEngine
 			if (value) WakeAll(go);
 			else
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb) { Disable(mb); if (mb.awoken) mb.Send("OnDestroy"); }
+					if (c is MonoBehaviour mb) Disable(mb);
 		}
 
 		static void WakeAll(GameObject go)
